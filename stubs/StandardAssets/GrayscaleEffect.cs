@@ -1,0 +1,5 @@
+// Stand-in for the engine maker's stock script GrayscaleEffect: an on/off switch only; drawing is the renderer stand-in's.
+using UnityEngine;
+
+public class GrayscaleEffect : ImageEffectBase {
+}
