@@ -108,7 +108,7 @@ public static class Host
 		act.emptyProps = Enumerable.Range(0, 7).Select(i => Make("EmptyProp" + i, new Vector3(30 + 3 * i, 5, 0))).ToArray();
 		foreach (int i in new[] { 0, 5 })
 		{
-			var o = Make("PropOrbit" + i, act.emptyProps[i].transform.position);
+			var o = Make("PropOrbit" + i, act.emptyProps[i].transform.position - Vector3.right);
 			var rr = o.AddComponent<RotateRound>(); rr.other = o.transform; rr.rspeed = 10;
 			act.emptyProps[i].transform.parent = o.transform;
 		}
@@ -146,6 +146,7 @@ public static class Host
 		ground.AddComponent<BoxCollider>().size = new Vector3(40, 1, 40);
 		I("Tank", "a"); I("Shelf", "a");
 		for (int i = 1; i < 5; i++) I("Item" + i);
+		GameObject.Find("Item3").transform.parent = act.books.transform; // one of the books: it goes with them
 		I("Cook", "a");
 		act.food = Pre(I("food", "a"));
 		I("SuitOn", "a", O("SuitRack")).GetComponent<ButtonDoor>().hasSuit = true;
@@ -188,6 +189,7 @@ public static class Host
 			pb.gText = g.AddComponent<TextMesh>(); pb.wantNum = i + 1;
 		}
 		I("Boom");
+		I("SuitOn", "a", O("SuitRack2"));
 		for (int i = 0; i < 3; i++) Make("DoorPiece" + i, new Vector3(0, 30, 3 * i), null, "DoorPiece1").AddComponent<Rigidbody>().useGravity = false;
 
 		// Triggers 5 m off, the pod's props, the rest of the scenery.
@@ -218,7 +220,7 @@ public static class Host
 		act.eyelidsopenclose.GetComponent<EyeOpen>().derp = 1;
 		var tf = O("TextFlicker"); tf.AddComponent<GUIText>().text = "OXYGEN";
 		var he = O("Helmet");
-		var ne = Make("Needle", Z, Make("Gauge", Z, he));
+		var ne = Make("Needle", Z, he);
 		ne.transform.localEulerAngles = new Vector3(270, 0, 0);
 		var nr = ne.AddComponent<NeedleRotate>(); nr.rspeed = 10; nr.needle = R(ne); nr.theGame = game; nr.textFlicker = Pre(tf);
 		act.helmet = Pre(he);
@@ -262,7 +264,8 @@ public static class Host
 
 	static void Run(int n) { while (n-- > 0) Engine.Frame(); }
 	static int Frames(string[] a, int i) => a.Length > i ? (int)Math.Round(float.Parse(a[i], CI) * 60) : 1;
-	static void Hold(System.Action on, System.Action off, int n) { on(); Run(n); off(); Run(1); }
+	// s of 0: pressed and left held (with the next commands) until the next command for that input.
+	static void Hold(System.Action on, System.Action off, int n) { on(); if (n == 0) return; Run(n); off(); Run(1); }
 	static double W(double d) => Math.IEEERemainder(d, 360);
 	// NAME or NAME#k: the k-th scene object of that name.
 	static GameObject Find(string n)
@@ -336,7 +339,9 @@ public static class Host
 				Hold(() => Input.mouse.Add(mb), () => Input.mouse.Remove(mb), Frames(a, 2));
 				return "";
 			case "axis" when a.Length > 2:
-				Hold(() => Input.axes[a[1]] = float.Parse(a[2], CI), () => Input.axes.Remove(a[1]), Frames(a, 3));
+				// Two-word names (Mouse X, Mouse Y): the value is the first number after the name.
+				int v = float.TryParse(a[2], NumberStyles.Float, CI, out _) ? 2 : 3; var an = string.Join(" ", a, 1, v - 1);
+				Hold(() => Input.axes[an] = float.Parse(a[v], CI), () => Input.axes.Remove(an), Frames(a, v + 1));
 				return "";
 			case "wait" when a.Length > 1:
 				Run(Frames(a, 1));
