@@ -207,7 +207,7 @@ namespace UnityEngine
 					|| !Slab(ray.origin.z, ray.direction.z, min.z, max.z, ref near, ref far)
 					|| near > best) continue;
 				best = near;
-				hit = new RaycastHit { transform = c.transform, collider = c, point = ray.origin + ray.direction * near, distance = near };
+				hit = new RaycastHit { transform = c.transform, collider = c };
 			}
 			return hit.collider != null;
 		}

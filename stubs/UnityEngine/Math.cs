@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		public override string ToString() => FormattableString.Invariant($"({x:0.###}, {y:0.###}, {z:0.###})");
 	}
 
 	public struct Quaternion
@@ -102,7 +101,6 @@ namespace UnityEngine
 		public static Color red => new Color(1, 0, 0);
 		public static bool operator ==(Color p, Color q) => Math.Abs(p.r - q.r) + Math.Abs(p.g - q.g) + Math.Abs(p.b - q.b) + Math.Abs(p.a - q.a) < 1e-5f;
 		public static bool operator !=(Color p, Color q) => !(p == q);
-		public override string ToString() => FormattableString.Invariant($"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})");
 	}
 
 	public struct Ray
@@ -115,8 +113,6 @@ namespace UnityEngine
 	{
 		public Transform transform;
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Mathf
@@ -130,7 +126,6 @@ namespace UnityEngine
 	{
 		internal static System.Random rng = new System.Random(0);
 		public static int Range(int min, int max) => rng.Next(min, max);
-		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		public static float value => (float)rng.NextDouble();
 		public static Quaternion rotation => new Quaternion(value - 0.5f, value - 0.5f, value - 0.5f, value - 0.5f);
 	}
