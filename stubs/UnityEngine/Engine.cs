@@ -51,14 +51,14 @@ namespace UnityEngine
 			Time.time = ++frame / 60f;
 			foreach (MonoBehaviour b in pending.ToList())
 				if (b.gameObject.active) Wake(b);
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 				if (!b.started && b.enabled && b.gameObject.active && !b.destroyed)
 				{
 					b.started = true;
 					Message(b, "Start");
 				}
 			Physics.Step();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 				if (b.started && b.enabled && b.gameObject.active && !b.destroyed) Message(b, "Update");
 			foreach (Routine r in routines.ToList())
 				if (r.nextFrame <= frame && Time.time >= r.until - 1e-4f) Step(r);
@@ -78,7 +78,8 @@ namespace UnityEngine
 			Input.wasMouse = new HashSet<int>(Input.mouse);
 		}
 
-		static List<MonoBehaviour> Behaviours() => objects.Where(o => o.active).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+		// The components of type T on active objects, taken before any of them runs.
+		internal static List<T> Active<T>() => objects.Where(o => o.active).SelectMany(o => o.components.OfType<T>()).ToList();
 
 		static void Wake(MonoBehaviour b)
 		{
@@ -223,7 +224,7 @@ namespace UnityEngine
 
 		static bool Inside(Vector3 p, Vector3 min, Vector3 max) => p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
 
-		static List<Collider> Colliders() => Engine.objects.Where(o => o.active).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+		static List<Collider> Colliders() => Engine.Active<Collider>().Where(c => c.enabled).ToList();
 
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
@@ -232,7 +233,7 @@ namespace UnityEngine
 		// either is a trigger) or OnCollisionEnter to both objects.
 		internal static void Step()
 		{
-			foreach (Rigidbody r in Engine.objects.Where(o => o.active).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody r in Engine.Active<Rigidbody>())
 			{
 				if (r.useGravity) r.velocity += Vector3.down * 9.81f * Time.deltaTime;
 				r.transform.position += r.velocity * Time.deltaTime;
