@@ -51,7 +51,7 @@ public static class Host
 		return g;
 	}
 	static void T(GameObject g) => g.AddComponent<BoxCollider>().isTrigger = true;
-	static GameObject Lid<L>(string n) where L : Component, new() { var g = O(n); g.AddComponent<GUITexture>(); g.AddComponent<L>(); return Pre(g); }
+	static GameObject Lid<L>(string n, string tag = "Untagged") where L : Component, new() { var g = Make(n, Z, null, tag); g.AddComponent<GUITexture>(); g.AddComponent<L>(); return Pre(g); }
 
 	public static void Start()
 	{
@@ -73,7 +73,6 @@ public static class Host
 		Au(game).Play();
 		game.AddComponent<Keys>();
 		var pl = act.player = Make("Player", P);
-		pl.transform.eulerAngles = new Vector3(0, 90, 0);
 		pl.AddComponent<CharacterController>();
 		pl.AddComponent<CharacterMotor>(); pl.AddComponent<MouseLook>();
 		pl.AddComponent<MouseLookProper>().enabled = false;
@@ -83,6 +82,7 @@ public static class Host
 		pl.AddComponent<TriggerThis>();
 		var cg = Make("Main Camera", Vector3.up * .4f, pl, "MainCamera");
 		cg.AddComponent<Camera>(); cg.AddComponent<MouseLook>();
+		pl.transform.eulerAngles = new Vector3(0, 90, 0);
 		var blur = tb.theblur = act.theblur = cg.AddComponent<BlurEffect>();
 		blur.enabled = false;
 		cg.AddComponent<GrayscaleEffect>().enabled = false;
@@ -120,7 +120,7 @@ public static class Host
 		var rro = re.AddComponent<RotateRound>(); rro.other = re.transform; rro.rspeed = 20; rro.enabled = false;
 		(act.emitters = Make("Emitters", Z, Make("ReactorCore", Z, re))).AddComponent<ParticleEmitter>();
 		act.floppy = O("FloppyIn", false);
-		act.theJugg = O("TheJugg", false); act.endEyes = O("EndEyes", false); act.tvprop = O("TVProp", false);
+		act.theJugg = O("TheJugg", false); act.endEyes = O("EndEyes", false);
 		act.dosGhost = O("DosGhost"); act.theGhost = O("TheGhostShown", false); act.ghostDisplay = O("GhostDisplay");
 		Au(act.axeProp = O("AxeProp", false));
 		Au(act.alarmClock = O("Alarm"));
@@ -136,7 +136,8 @@ public static class Host
 		var pos = "EntranceCube RoomThing SphereThing ConfThing BackThing Exit".Split().Select(n => Make(n, P).transform).ToArray();
 		pos[0].eulerAngles = pos[5].eulerAngles = new Vector3(0, 90, 0);
 		act.entranceCube = pos[0].gameObject; act.roomThing = pos[1]; act.sphereThing = pos[2]; act.confThing = pos[3]; act.backThing = pos[4];
-		Add<Light>("MapLight"); O("GrayTube");
+		Add<Light>("MapLight");
+		var grayTube = O("GrayTube");
 		act.books = O("Books");
 		var mask = Make("ButtonMask", Z, O("MaskHolder", false));
 
@@ -154,7 +155,9 @@ public static class Host
 		I("AButton", "ar", D("Airlock")); I("FourthButton", "ar", D("Door4")); I("FourthButton2", "ar", D("Door5"));
 		I("RadioisOff", "a");
 		var wa = O("Water"); wa.AddComponent<ParticleEmitter>().emit = false;
-		I("Faucet", "a", wa).audio.volume = 0;
+		var fa = I("Faucet", "a", wa).audio;
+		fa.volume = 0;
+		fa.Play();
 		I("Lamp", "a", Add<Light>("LampLight").gameObject);
 		I("Drawer", "an");
 		I("Cup").AddComponent<Rigidbody>().useGravity = false;
@@ -169,11 +172,15 @@ public static class Host
 		act.ghostBed = I("GhostBed", "o");
 		I("Axe");
 		act.secret = I("SecretPanel", "au");
-		I("ReturnPanel", "a"); I("BoltBox"); I("TheSphere"); I("returnSphere"); I("TheArtifact");
-		I("GrayButt", "a"); I("TheHead");
-		I("DeusEx", "a", O("DeusDoor", false)); I("TheTV");
-		I("LeverProp", "", O("LeverProps", false)); I("LeverPlacer", "a", O("PlacedLever", false));
-		I("TheLever", "an", O("Circus", false)); I("FuseDoor", "a", D("Fuse"));
+		I("ReturnPanel", "a"); I("BoltBox"); I("TheSphere"); I("returnSphere");
+		var artifact = I("TheArtifact");
+		I("GrayButt", "a").transform.parent = grayTube.transform;
+		I("TheHead");
+		act.tvprop = I("TheTV", "o");
+		I("DeusEx", "a", O("DeusDoor", false));
+		// Each door reveals the next step: the lever, then its placer, then the placed lever.
+		I("LeverProp", "", I("LeverPlacer", "ao", I("TheLever", "ano", O("Circus", false))));
+		I("FuseDoor", "a", D("Fuse"));
 		Tater t0 = null; var dos = M("Dos");
 		for (int i = 0; i < 2; i++)
 		{
@@ -234,7 +241,13 @@ public static class Host
 		Au(po.displayer = Make("Displayer", Z, po.gameObject));
 		act.EVAPod = Pre(ev);
 		act.airplane = O("Airplane"); act.airplane.AddComponent<MoveWhere>().speed = 3000; Pre(act.airplane);
-		act.desertThing = Pre(O("Desert"));
+		// The desert has its own listener and a way back where the artifact stood.
+		var de = O("Desert");
+		de.AddComponent<AudioListener>();
+		var back = Make("ReturnPanel", artifact.transform.position, de, "Interact");
+		back.AddComponent<BoxCollider>().size = S3;
+		Au(back);
+		act.desertThing = Pre(de);
 		var bo = Make("Bolt", Z, null, "Bolt");
 		bo.AddComponent<Rigidbody>(); bo.AddComponent<BoxCollider>().size = Vector3.one * .1f; Au(bo);
 		var btt = bo.AddComponent<TriggerThis>(); btt.isBolt = true;
@@ -254,7 +267,9 @@ public static class Host
 			R(rb.sitGray2 = L("SitGray2")).enabled = false;
 			rb.hoverGray = L("HoverGray"); rb.flame = L("Flame");
 			(rb.arealight = L("AreaLight")).AddComponent<Light>();
-			rb.eyelidsClose = act.eyelidsclose; rb.eyelidsOpen = act.eyelidsopen; rb.eyelidsOpenClose = act.eyelidsopenclose;
+			rb.eyelidsClose = Lid<EyeClose>("EyelidsClose", "Alien");
+			rb.eyelidsOpen = Lid<EyeOpen>("EyelidsOpen", "Alien");
+			(rb.eyelidsOpenClose = Lid<EyeOpen>("EyelidsOpenClose", "Alien")).GetComponent<EyeOpen>().derp = 1;
 			rb.clips = new[] { A("Walking"), A("Buzzer"), A("TitleMusic") };
 			rb.endCount = 2; rb.winResW = 1024; rb.winResH = 768;
 			var rp = Make("AlienLast", Z, r, "Alien").AddComponent<RemoveParent>(); rp.isAlien = rp.isLast = true;

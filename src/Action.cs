@@ -855,10 +855,9 @@ public class Action : MonoBehaviour
 			player.GetComponent<CharacterMotor>().movement.maxForwardSpeed = 3f;
 			player.GetComponent<CharacterMotor>().movement.maxSidewaysSpeed = 3f;
 			player.GetComponent<CharacterMotor>().movement.maxBackwardsSpeed = 3f;
+			// imbusy is cleared only by the sequence that set it; an entry during it is skipped.
+			imbusy=false;
 		}
-		// imbusy is cleared even when entry was skipped, so a press during the sequence lets the
-		// next press start it again.
-		imbusy=false;
 	}
 
 	private IEnumerator ReturnPanel()
@@ -1240,8 +1239,8 @@ public class Action : MonoBehaviour
 		hit.transform.audio.Play();
 		hit.transform.tag = "Untagged";
 		hit.transform.animation.Play();
-		busy=false;
 		yield return new WaitForSeconds(0.5f);
+		busy=false;
 		StartCoroutine("TheCircus");
 	}
 	

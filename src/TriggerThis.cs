@@ -32,13 +32,13 @@ public class TriggerThis : MonoBehaviour {
 				// Coroutine name equals the trigger name, so ReturnPlayer or Centre runs.
 				StartCoroutine(other.transform.name);
 			}
+			if(other.transform.name == "Up"){
+				gam.GetComponent<Action>().StartCoroutine("GoUp");
+			}
 		}
 		else{
 			temp = other.transform;
 			StartCoroutine("HitBody");
-		}
-		if(other.transform.name == "Up"){
-			gam.GetComponent<Action>().StartCoroutine("GoUp");
 		}
 	}
 	void ReturnPlayer(){

@@ -53,7 +53,10 @@ public class Jobs16To31Tests
 		Assert.True(G.emptyProps[6].active && On("Airplane(Clone)"));
 		Assert.Equal(1, G.endgameCount);
 		Play.Then("wait 2");
-		Assert.True(G.hasArt);
+		Assert.True(G.hasArt && Play.Get<AudioListener>("_Desert").enabled);
+		Play.Then("button Action", "wait 2.1");
+		Assert.True(Walk && On("MapLight"));
+		Assert.Equal(new Vector3(-15, 1.648f, 7.9f), Me.position);
 	}
 
 	[Fact]
@@ -69,11 +72,12 @@ public class Jobs16To31Tests
 		Assert.False(Cam.enabled || Play.Get<AudioListener>("Main Camera").enabled);
 		Assert.True(On("Airplane(Clone)") && r.gameTitle.active);
 		Play.Then("wait 2");
-		Assert.False(On("GrayTube"));
+		Assert.False(On("GrayTube") || On("GrayButt"));
 		Play.Then("wait 93");
 		Assert.Equal(r.endCount + 1, r.theCount);
 		Assert.True(Cam.enabled && Walk);
 		Assert.Empty(Tag("Alien"));
+		Assert.False(On("EyelidsClose(Clone)"));
 	}
 
 	[Fact]
@@ -98,9 +102,11 @@ public class Jobs16To31Tests
 	[Fact]
 	public void TvDream()
 	{
-		Woke("Tater", "Tater#2", "Tater#2", "DeusEx");
+		Woke("Tater", "Tater#2", "Tater#2");
+		Assert.False(On("TheTV"));
+		Play.Press("DeusEx");
 		Play.Then("wait 0.3");
-		Assert.True(On("DeusDoor") && On("TVProp"));
+		Assert.True(On("DeusDoor") && On("TheTV"));
 		Assert.Equal("Untagged", GameObject.Find("DeusEx").tag);
 		Play.Press("TheTV");
 		Assert.False(G.randOff[0].enabled || On("TheTV") || G.emitters.active || Walk);
@@ -118,10 +124,13 @@ public class Jobs16To31Tests
 	[Fact]
 	public void Levers()
 	{
-		Woke("LeverProp");
-		Assert.True(On("LeverProps") && G.cameraItem[8].active);
+		Woke();
+		Assert.False(On("LeverPlacer") || On("TheLever"));
+		Play.Press("LeverProp");
+		Assert.True(On("LeverPlacer") && G.cameraItem[8].active);
+		Assert.False(On("TheLever"));
 		Play.Press("LeverPlacer");
-		Assert.True(On("PlacedLever"));
+		Assert.True(On("TheLever"));
 		Assert.False(G.cameraItem[8].active);
 		Play.Press("TheLever");
 		Assert.Equal("TheLever", Play.Get<Animation>("TheLever").playing);
@@ -133,6 +142,15 @@ public class Jobs16To31Tests
 		Play.Press("FuseDoor");
 		Assert.Equal("Fuse", Play.Get<Animation>("Fuse").playing);
 		Assert.Equal("Untagged", GameObject.Find("FuseDoor").tag);
+	}
+
+	[Fact]
+	public void PressDuringTheLeverWaitLeavesTheCircusItsLever()
+	{
+		Woke("LeverProp", "LeverPlacer", "TheLever", "RadioisOff");
+		Play.Then("wait 1");
+		Assert.True(On("Circus") && !G.busy);
+		Assert.Equal(0, G.timesRadioStarted);
 	}
 
 	[Fact]
@@ -197,6 +215,10 @@ public class Jobs16To31Tests
 		Assert.True(Walk && On("PodProp"));
 		Assert.Equal(p.transform.position, GameObject.Find("PodProp").transform.position);
 		Assert.Equal(.65f, Play.Get<EyeOpen>("EyelidsOpen(Clone)").derp);
+		Woke("PodProp");
+		var seat = Me.position;
+		Play.Then("key Escape", "key N", "axis Vertical 1 1");
+		Assert.Equal(seat, Me.position);
 	}
 
 	[Fact]
@@ -224,7 +246,9 @@ public class Jobs16To31Tests
 	[Fact]
 	public void EndingShowsTheJuggThenUpRises()
 	{
-		Woke("Floppy", "Console", "TheSphere", "returnSphere", "TheTV");
+		Woke("Floppy", "Console", "TheSphere", "returnSphere", "DeusEx");
+		Play.Then("wait 0.3");
+		Play.Press("TheTV");
 		Play.Then("wait 12.1");
 		Play.Press("TheHead");
 		Play.Then("wait 18.6");
@@ -233,7 +257,7 @@ public class Jobs16To31Tests
 		Assert.False(G.theJugg.active);
 		Play.Then("wait 0.2");
 		Assert.True(G.theJugg.active);
-		Play.Run("wait 14", "axis Mouse Y 10", "axis Horizontal 1 1.5");
+		Play.Then("button Action", "wait 2.1", "axis Mouse Y 10", "axis Horizontal 1 1.5");
 		Assert.True(G.busy && G.isFloating);
 		Assert.False(Walk);
 		var y = Me.position.y;

@@ -115,7 +115,7 @@ public class Jobs2To15Tests
 	public void J08SmallProps()
 	{
 		Up("Faucet");
-		Assert.True(Get<ParticleEmitter>("Water").emit);
+		Assert.True(Get<ParticleEmitter>("Water").emit && Au("Faucet").isPlaying);
 		Assert.Equal(0.5f, Au("Faucet").volume);
 		Play.Press("Faucet", "Lamp");
 		Assert.False(Get<ParticleEmitter>("Water").emit || On("LampLight"));
@@ -253,6 +253,28 @@ public class Jobs2To15Tests
 		Assert.False(On("Centre") || Motor.enabled);
 		Play.Run("wait 14", "look Up", "axis Vertical 1 1.6", "wait 1");
 		Assert.True(G.isFloating && GameObject.Find("Player").transform.position.y > 3.5f);
+	}
+
+	[Fact]
+	public void ReturnPlayerRunsOneSequenceAtATime()
+	{
+		Play.Run("wait 14", "look ReturnPlayer", "axis Vertical 1 1.5", "axis Vertical -1 1", "axis Vertical 1 1", "axis Vertical -1 1", "axis Vertical 1 1");
+		for (int i = 0; i < 480; i++)
+		{
+			Play.Then("wait 0.0167");
+			Assert.True(G.theblur.enabled || G.theblur.iterations == 3);
+		}
+	}
+
+	[Fact]
+	public void BoltThrownIntoUpRaisesNothing()
+	{
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		Up("BoltBox", "Axe", "SecretPanel", "SecretPanel");
+		Play.Then("wait 3.6", "look Up", "mouse 0", "wait 0.5");
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.False(G.isFloating);
 	}
 
 	[Fact]

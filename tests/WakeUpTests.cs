@@ -11,6 +11,7 @@ public class WakeUpTests
 		Assert.False(Play.Get<GUITexture>("crosshair").enabled);
 		Assert.False(Play.Get<CharacterMotor>("Player").enabled);
 		Assert.True(Screen.lockCursor);
+		Assert.Equal(90, Play.Get<Camera>("Main Camera").transform.eulerAngles.y, 1);
 		Play.Then("wait 5.1");
 		Assert.Equal("WakeUp", Play.Get<Animation>("Player").playing);
 		Assert.Equal(0f, Play.Get<Animation>("Player")["WakeUp"].speed);
@@ -25,6 +26,7 @@ public class WakeUpTests
 		Assert.True(Play.Get<CharacterMotor>("Player").enabled);
 		Assert.True(Play.Get<GUITexture>("crosshair").enabled);
 		Assert.False(Play.Game.isStarting || Play.Game.busy);
+		Assert.Equal(90, Play.Get<Camera>("Main Camera").transform.eulerAngles.y, 1);
 		Play.Then("wait 25");
 		Assert.False(Play.Get<AudioSource>("Alarm").isPlaying);
 	}

@@ -34,7 +34,10 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public float radius = 0.1f;
-		public void Move(Vector3 motion) => transform.position += motion;
+		public void Move(Vector3 motion)
+		{
+			if (enabled) transform.position += motion;
+		}
 	}
 
 	public class Rigidbody : Component
