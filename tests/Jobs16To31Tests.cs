@@ -1,16 +1,15 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class Jobs16To31Tests
 {
 	static Action G => Play.Game;
-	static bool On(string n) => GameObject.Find(n);
 	static bool Walk => Play.Get<CharacterMotor>("Player").enabled;
 	static Camera Cam => Play.Get<Camera>("Main Camera");
 	static Transform Me => G.player.transform;
 	static GameObject[] Tag(string t) => GameObject.FindGameObjectsWithTag(t);
-	static void Woke(params string[] p) { Play.Run("wait 14"); Play.Press(p); }
 	static int Planes => Engine.objects.Count(o => o.name == "Airplane(Clone)");
 
 	[Fact]

@@ -1,12 +1,11 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Jobs 2-15 of jobs.md, played after the wake-up.
 public class Jobs2To15Tests
 {
 	static Action G => Play.Game;
-	static void Up(params string[] press) { Play.Run("wait 14"); Play.Press(press); }
-	static bool On(string n) => GameObject.Find(n);
 	static T Get<T>(string n) where T : class => Play.Get<T>(n);
 	static AudioSource Au(string n) => Get<AudioSource>(n);
 	static CharacterMotor Motor => Get<CharacterMotor>("Player");
@@ -16,7 +15,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J02LookPrompt()
 	{
-		Up();
+		Woke();
 		Assert.True(PromptAt("look Tank"));
 		Assert.False(PromptAt("look Console"));
 		Assert.False(PromptAt("look Tank", "look Broadcaster0"));
@@ -28,7 +27,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J03CarryAndShelve()
 	{
-		Up("Item1", "Item3");
+		Woke("Item1", "Item3");
 		Assert.False(On("Item1") || On("Books") || On("Item3"));
 		Assert.True(G.itemsOnHand[2] && On("CameraItem0") && On("CameraItem2"));
 		Assert.True(On("tabText") && G.itemsOnHand[0]);
@@ -42,7 +41,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J04CookAndEat()
 	{
-		Up("Cook");
+		Woke("Cook");
 		Assert.True(G.busy && G.cookLight.color == G.colorz[1]);
 		Assert.Equal("Click", Au("Cook").oneShot.name);
 		Play.Then("wait 2");
@@ -62,7 +61,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J05SuitOnAndOff()
 	{
-		Up("SuitOn");
+		Woke("SuitOn");
 		Assert.True(Get<GUITexture>("_Game").enabled && !Get<ButtonDoor>("SuitOn").hasSuit);
 		Play.Then("wait 1.1");
 		Assert.True(G.isWearingSuit && On("Helmet(Clone)") && !On("SuitRack") && !Au("_Game").isPlaying);
@@ -82,7 +81,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J06DoorButtons()
 	{
-		Up("Button");
+		Woke("Button");
 		Assert.True(Get<Renderer>("Button").material.color == G.colorz[0]);
 		Assert.Equal("Success", Au("Button").clip.name);
 		Play.Then("wait 0.5");
@@ -104,7 +103,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J07Radio()
 	{
-		Up("RadioisOff");
+		Woke("RadioisOff");
 		Assert.True(Au("RadioisOn").isPlaying);
 		Play.Press("RadioisOn");
 		Assert.False(Au("RadioisOff").isPlaying || On("RadioisOn"));
@@ -114,7 +113,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J08SmallProps()
 	{
-		Up("Faucet");
+		Woke("Faucet");
 		Assert.True(Get<ParticleEmitter>("Water").emit && Au("Faucet").isPlaying);
 		Assert.Equal(0.5f, Au("Faucet").volume);
 		Play.Press("Faucet", "Lamp");
@@ -136,7 +135,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J09AlarmClock()
 	{
-		Up();
+		Woke();
 		Assert.True(Au("Alarm").isPlaying);
 		Play.Press("AlarmClock");
 		Assert.False(Au("Alarm").isPlaying || Get<Renderer>("AlarmText").enabled);
@@ -147,7 +146,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J10Computer()
 	{
-		Up("Computer");
+		Woke("Computer");
 		Play.Then("wait 0.4");
 		Assert.Equal("C:\\>\neject\n", G.compText.displayText.text);
 		Assert.Equal("C:\\>\neject\nHOLD TAB FOR MORE INFORMATION\nC:\\>\n", G.compText.containerText);
@@ -160,7 +159,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J11FloppyAndConsole()
 	{
-		Up("Console");
+		Woke("Console");
 		Assert.False(On("FloppyIn"));
 		Play.Press("Floppy");
 		Assert.True(On("CameraItem4") && On("tabText") && !On("Floppy"));
@@ -177,7 +176,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J12Ghost()
 	{
-		Up("Communicator");
+		Woke("Communicator");
 		Assert.False(On("GhostDisplay"));
 		Assert.Equal("Click", Au("Communicator").oneShot.name);
 		Play.Press("Communicator", "CrossGhost");
@@ -196,7 +195,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J13AxeAndSecretArea()
 	{
-		Up("Axe");
+		Woke("Axe");
 		Assert.Equal("Interact", G.secret.tag);
 		Assert.True(On("CameraItem5"));
 		Play.Press("SecretPanel");
@@ -222,7 +221,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void J14Bolts()
 	{
-		Up("BoltBox", "Axe", "SecretPanel", "SecretPanel");
+		Woke("BoltBox", "Axe", "SecretPanel", "SecretPanel");
 		Assert.True(G.hasBolts && On("CameraItem6"));
 		Play.Then("wait 3.6", "look ReturnPlayer", "mouse 0", "wait 0.25");
 		var bolt = GameObject.Find("Bolt(Clone)");
@@ -271,7 +270,7 @@ public class Jobs2To15Tests
 	{
 		var log = new System.IO.StringWriter();
 		System.Console.SetOut(log);
-		Up("BoltBox", "Axe", "SecretPanel", "SecretPanel");
+		Woke("BoltBox", "Axe", "SecretPanel", "SecretPanel");
 		Play.Then("wait 3.6", "look Up", "mouse 0", "wait 0.5");
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.False(G.isFloating);
@@ -280,7 +279,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void BusyAndButtonBusyBlockSecondPresses()
 	{
-		Up("Drawer", "Drawer", "Tank");
+		Woke("Drawer", "Drawer", "Tank");
 		Assert.Equal("DrawerOpen", Get<Animation>("Drawer").playing);
 		Assert.False(Au("Tank").isPlaying);
 		Play.Then("wait 1");
@@ -297,7 +296,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void AirlockNeedsTheSuitAndLocksButton()
 	{
-		Up();
+		Woke();
 		Play.Then("look AButton", "button Action", "wait 1");
 		Assert.True(Au("AButton").clip.name == "Error" && Get<Animation>("Airlock").playing == null);
 		Play.Press("SuitOn");
@@ -318,7 +317,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void RadioLoadsTheSpecialSongOnThe50thStart()
 	{
-		Up();
+		Woke();
 		for (int i = 0; i < 49; i++) Play.Press("RadioisOff", "RadioisOn");
 		Assert.Equal("RadioisOffClip", Au("RadioisOff").clip.name);
 		Play.Press("RadioisOff");
@@ -328,7 +327,7 @@ public class Jobs2To15Tests
 	[Fact]
 	public void ShelfTakesTheLowestItemOneAPressAndClosesAtFour()
 	{
-		Up("Shelf");
+		Woke("Shelf");
 		Assert.Equal(0, G.itemsOnShelf);
 		Assert.False(Au("Shelf").isPlaying);
 		Play.Press("Item4", "Item2", "Shelf");

@@ -16,6 +16,15 @@ public static class Play
 
 	public static string Then(params string[] lines) => string.Join("\n", lines.Select(Host.Command));
 
+	// A fresh world, the wake-up, then looks at each name and presses Action.
+	public static void Woke(params string[] names)
+	{
+		Run("wait 14");
+		Press(names);
+	}
+
+	public static bool On(string name) => GameObject.Find(name);
+
 	// After the wake-up: looks at each name and presses Action.
 	public static string Press(params string[] names) => Then(names.SelectMany(n => new[] { "look " + n, "button Action" }).ToArray());
 
