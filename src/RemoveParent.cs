@@ -10,7 +10,7 @@ public class RemoveParent : MonoBehaviour {
 	void Start () {
 		transform.parent = null;
 		if(isLast)
-			transform.rotation = new Quaternion(0,90,0,0);
+			transform.rotation = Quaternion.Euler(0,90,0);
 	}
 	void Awake () {
 		if(!isAlien)

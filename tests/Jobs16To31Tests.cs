@@ -320,7 +320,7 @@ public class Jobs16To31Tests
 		Play.Then("wait 2.8");
 		var l = GameObject.Find("AlienLast").transform;
 		Assert.Null(l.parent);
-		Assert.Equal(180, l.eulerAngles.y, 1);
+		Assert.Equal(90, l.eulerAngles.y, 1);
 	}
 
 	[Fact]
